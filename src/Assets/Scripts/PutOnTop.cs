@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PutOnTop : MonoBehaviour
+{
+  void OnEnable()
+  {
+    transform.SetAsFirstSibling();
+  }
+}
