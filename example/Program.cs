@@ -76,13 +76,12 @@ public static class Program
         break;
       case "back" when words.Length == 1:
         Input.cancel = true;
-        Engine.Frame();
-        Input.cancel = false;
-        return Screen();
+        break;
       default:
         return "Unknown command or name: " + line;
     }
     Engine.Frame();
+    Input.cancel = false;
     return Screen();
   }
 
