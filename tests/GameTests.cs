@@ -7,7 +7,7 @@ public class GameTests : GameTest
   public void NewGameStartsAtZeroWithTheFirstOwl()
   {
     Assert.Equal("Score: 0  Best: 0  Coins: 25  Sound: on", start);
-    Assert.Equal(Singleton<ShopManager>.Instance.owlColors[0], GameObject.Find("Body").GetComponent<SpriteRenderer>().color);
+    Assert.Equal(ShopManager.Instance.owlColors[0], GameObject.Find("Body").GetComponent<SpriteRenderer>().color);
   }
 
   [Fact]

@@ -13,7 +13,7 @@ public class ShopTests : GameTest
     Assert.EndsWith("ShopPanel: Owl0 on, Owl1 off, Price1 \"50\", Owl2 off, Price2 \"???\" disabled, Owl3 off, Price3 \"???\" disabled, Close \"Close\"", Run("click Shop"));
     for(int i = 0; i < 4; i++)
     {
-      Assert.Equal(Singleton<ShopManager>.Instance.owlColors[i], GameObject.Find("Owl" + i).transform.GetChild(0).GetComponent<Image>().color);
+      Assert.Equal(ShopManager.Instance.owlColors[i], GameObject.Find("Owl" + i).transform.GetChild(0).GetComponent<Image>().color);
     }
     Assert.DoesNotContain("ShopPanel", Run("click Close"));
   }
@@ -48,7 +48,7 @@ public class ShopTests : GameTest
     Assert.Contains("Owl0 off, Owl1 on", Run("click Shop", "click Owl1"));
     Assert.Equal(1, PlayerPrefs.GetInt(Keys.CurrentBird, 0));
     Run("click Close", "touch Spikes", "click Play");
-    Assert.Equal(Singleton<ShopManager>.Instance.owlColors[1], GameObject.Find("Body").GetComponent<SpriteRenderer>().color);
+    Assert.Equal(ShopManager.Instance.owlColors[1], GameObject.Find("Body").GetComponent<SpriteRenderer>().color);
   }
 
   [Theory]

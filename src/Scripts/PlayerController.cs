@@ -78,7 +78,7 @@ public class PlayerController : MonoBehaviour
   private void Awake()
   {
     // Send the colors to the shop manager
-    Singleton<ShopManager>.Instance.owlColors = birdColors;
+    ShopManager.Instance.owlColors = birdColors;
   }
 
   private void Start()

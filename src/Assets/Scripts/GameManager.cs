@@ -136,7 +136,7 @@ public class GameManager : Singleton<GameManager>
   {
     IsGameOver = true;
     gameOverPanel.SetActive(true);
-    if(Random.Range(0, 3) == 1 && Singleton<AdController>.Instance.isReady)
+    if(Random.Range(0, 3) == 1 && AdController.Instance.isReady)
     {
       videoButton.SetActive(true);
     }
