@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;
-using UnityEngine.Events;
 
 public class ShopManager : Singleton<ShopManager>
 {
@@ -144,7 +143,7 @@ public class ShopManager : Singleton<ShopManager>
     // Can't afford!
     if(coins < cost)
     {
-      MessageBox.Instance.Display("You don't have enough coins. Do you want to watch a video to earn some?", MessageBox.Icon.Information, MessageBox.Buttons.YesNo, new UnityAction(ShowVideo));
+      MessageBox.Instance.Display("You don't have enough coins. Do you want to watch a video to earn some?", MessageBox.Icon.Information, MessageBox.Buttons.YesNo, ShowVideo);
     }
     else
     {
