@@ -152,9 +152,9 @@ public class MessageBox : MonoBehaviour
     messageText.text = message;
 
     //Make sure every button always closes the panel
-    Button[] buttons_ = new Button[] { button1, button2, button3 };
+    Button[] allButtons = new Button[] { button1, button2, button3 };
 
-    foreach(Button b in buttons_)
+    foreach(Button b in allButtons)
     {
       b.onClick.RemoveAllListeners();
       b.onClick.AddListener(ClosePanel);
@@ -162,16 +162,16 @@ public class MessageBox : MonoBehaviour
 
     if(buttonCallbacks != null)
     {
-      int num = buttonCallbacks.Length;
-      if(num > 3)
+      int callbackCount = buttonCallbacks.Length;
+      if(callbackCount > 3)
       {
-        num = 3; // If somebody put more than 3 buttonCallbacks we still only allow a maximum of 3
+        callbackCount = 3; // If somebody put more than 3 buttonCallbacks we still only allow a maximum of 3
       }
 
       // Assign OnClick explicitly since Unity doesn't handle multiple listeners functions aren't cleared in the Editor
-      for(int i = 0; i < num; i++)
+      for(int i = 0; i < callbackCount; i++)
       {
-        buttons_[i].onClick.AddListener(buttonCallbacks[i]);
+        allButtons[i].onClick.AddListener(buttonCallbacks[i]);
       }
     }
   }
